@@ -120,11 +120,11 @@ namespace FENDETRO.Context
 			{
 				// Only provider errors carry an ErrorCode. Other failures, such as a closed
 				// connection, keep just the message.
-				throw new DBException(new StackTrace(),DBException.DBErrorPlaceEnum.DMLExecute, oex.Message,oex.ErrorCode);
+				throw new DBException(new StackTrace(),DBException.DBErrorPlaceEnum.EXECUTE_ERROR, oex.Message,oex.ErrorCode);
 			}
 			catch (Exception ex)
 			{
-				throw new DBException(new StackTrace(),DBException.DBErrorPlaceEnum.DMLExecute, ex.Message);
+				throw new DBException(new StackTrace(),DBException.DBErrorPlaceEnum.EXECUTE_ERROR, ex.Message);
 			}
 		}
 
@@ -163,11 +163,11 @@ namespace FENDETRO.Context
 			}
 			catch (System.Data.OleDb.OleDbException oex)
 			{
-				throw new DBException(new StackTrace(),DBException.DBErrorPlaceEnum.DQLExecute, oex.Message,oex.ErrorCode);
+				throw new DBException(new StackTrace(),DBException.DBErrorPlaceEnum.GETDATASET_ERROR, oex.Message,oex.ErrorCode);
 			}
 			catch (Exception ex)
 			{
-				throw new DBException(new StackTrace(),DBException.DBErrorPlaceEnum.DQLExecute, ex.Message);
+				throw new DBException(new StackTrace(),DBException.DBErrorPlaceEnum.GETDATASET_ERROR, ex.Message);
 			}
 		}
 
@@ -192,11 +192,11 @@ namespace FENDETRO.Context
 			}
 			catch (System.Data.OleDb.OleDbException oex)
 			{
-				throw new DBException(new StackTrace(),DBException.DBErrorPlaceEnum.DQLExecute, oex.Message,oex.ErrorCode);
+				throw new DBException(new StackTrace(),DBException.DBErrorPlaceEnum.GETDATAEXIST_ERROR, oex.Message,oex.ErrorCode);
 			}
 			catch (Exception ex)
 			{
-				throw new DBException(new StackTrace(),DBException.DBErrorPlaceEnum.DQLExecute, ex.Message);
+				throw new DBException(new StackTrace(),DBException.DBErrorPlaceEnum.GETDATAEXIST_ERROR, ex.Message);
 			}
 			finally
 			{
@@ -223,7 +223,7 @@ namespace FENDETRO.Context
 		{
 			// The check runs before every execution so that commands join a transaction begun
 			// after this commander was created.
-			if ( (_connector as Connector).TransactionStatus  == ConnectorBase.TrasactionStatusEnum.Active)
+			if ( (_connector as Connector).TransactionStatus  == ConnectorBase.TrasactionStatusEnum.Begin)
 			{
 				_command.Transaction = (OleDbTransaction) (_connector as Connector).TransactionObject;
 			}

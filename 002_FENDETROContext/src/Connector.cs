@@ -37,7 +37,7 @@ namespace FENDETRO.Context
 			}
 			catch (OleDbException oex)
 			{
-				throw new DBException(new StackTrace(),DBException.DBErrorPlaceEnum.Connect, oex.Message,oex.ErrorCode);
+				throw new DBException(new StackTrace(),DBException.DBErrorPlaceEnum.CONNECT_ERROR, oex.Message,oex.ErrorCode);
 			}
 		}
 
@@ -52,7 +52,7 @@ namespace FENDETRO.Context
 		public override void Dispose()
 		{
 			//トランザクションが 終わっていなかったらロールバックを実行
-			if (_transactionstatus == TrasactionStatusEnum.Active)
+			if (_transactionstatus == TrasactionStatusEnum.Begin)
 			{
 				// If the rollback fails, the DBException leaves Dispose before Close runs, and the
 				// connection stays open.
@@ -149,11 +149,11 @@ namespace FENDETRO.Context
 				// The status becomes Active only after the provider has actually begun the
 				// transaction. A failed begin leaves the previous status unchanged.
 				_transaction = _cn.BeginTransaction();
-				_transactionstatus = TrasactionStatusEnum.Active;
+				_transactionstatus = TrasactionStatusEnum.Begin;
 			}
 			catch (Exception ex)
 			{
-				throw new DBException(new StackTrace(),DBException.DBErrorPlaceEnum.TransactionBegin, ex.Message);
+				throw new DBException(new StackTrace(),DBException.DBErrorPlaceEnum.BEGIN_TRANSACTION_ERROR, ex.Message);
 			}
 		}
 
@@ -167,11 +167,11 @@ namespace FENDETRO.Context
 				// Before any BeginTrasaction, _transaction is null. The resulting exception is
 				// reported as a rollback DBException.
 				_transaction.Rollback();
-				_transactionstatus = TrasactionStatusEnum.None;
+				_transactionstatus = TrasactionStatusEnum.End;
 			}
 			catch (Exception ex)
 			{
-				throw new DBException(new StackTrace(),DBException.DBErrorPlaceEnum.TransactionRollback, ex.Message);
+				throw new DBException(new StackTrace(),DBException.DBErrorPlaceEnum.ROLLBACK_TRANSACTION_ERROR, ex.Message);
 			}
 		}
 
@@ -185,11 +185,11 @@ namespace FENDETRO.Context
 				_transaction.Commit();
 				// The status is reset only on success, so after a failed commit it stays Active,
 				// and Dispose will attempt a rollback.
-				_transactionstatus = TrasactionStatusEnum.None;
+				_transactionstatus = TrasactionStatusEnum.End;
 			}
 			catch (Exception ex)
 			{
-				throw new DBException(new StackTrace(),DBException.DBErrorPlaceEnum.TransactionCommit, ex.Message);
+				throw new DBException(new StackTrace(),DBException.DBErrorPlaceEnum.COMMIT_TRANSACTION_ERROR, ex.Message);
 
 			}
 		}

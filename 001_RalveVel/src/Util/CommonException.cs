@@ -64,8 +64,7 @@ namespace RalveVel.Util
 		{
 			_functionname = FunctionName;
 			_errormessage = ErrorMessage;
-			// -1 marks "no code given"; the trace-based constructor without a code leaves it at 0
-			// instead.
+			// -1 marks "no code given", as in the trace-based constructor without a code.
 			_errorcode = -1;
 		}
 
@@ -92,6 +91,7 @@ namespace RalveVel.Util
 			// "A;B;C;D;".
 			_functionname = StackTraceResolution(St);
 			_errormessage = ErrorMessage;
+			_errorcode = -1;
 		}
 		/// <summary>
 		/// StackTraceを格納するコンストラクタ

@@ -37,8 +37,8 @@ namespace RalveVel.Util
 		public void Write(CommonException exception)
 		{
 			string str = exception.getErrorCode().ToString()+"\t"+exception.getErrorMessage();
-			// A null function name still differs from "" and appends a tab with an empty name.
-			if (exception.getFunctionName() != "")
+			// A null function name is treated like "", so no tab with an empty name is appended.
+			if (!string.IsNullOrEmpty(exception.getFunctionName()))
 			{
 				str += "\t";
 				str += exception.getFunctionName();
@@ -53,7 +53,7 @@ namespace RalveVel.Util
 		public void Write(DBException exception)
 		{
 			string str = exception.getErrorCode().ToString()+"\t"+exception.getErrorMessage();
-			if (exception.getFunctionName() != "")
+			if (!string.IsNullOrEmpty(exception.getFunctionName()))
 			{
 				str += "\t";
 				str += exception.getFunctionName();

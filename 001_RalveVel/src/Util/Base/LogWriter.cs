@@ -48,10 +48,10 @@ namespace RalveVel.Util.Base
 		/// <param name="Message"></param>
 		public void Write(string Message)
 		{
-			// The date is read in a separate call from the timestamp, so a write just at midnight
-			// can land in the next day's file while showing the previous day's time.
-			string d = System.DateTime.Now.ToString("yyyyMMdd");
-			string currenttime = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
+			// The time is read once, so the file's date and the line's time always agree.
+			System.DateTime now = System.DateTime.Now;
+			string d = now.ToString("yyyyMMdd");
+			string currenttime = now.ToString("yyyy/MM/dd HH:mm:ss");
 			currenttime += "\t";
 			currenttime += Message;
 			try 
