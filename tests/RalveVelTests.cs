@@ -20,13 +20,16 @@ namespace BackEnd.Tests
 		private const int TIME_LENGTH = 20;
 
 		/// <summary>
-		/// 新しい一時フォルダにある、今日のログの行
+		/// フォルダにある、今日のログの行
 		/// </summary>
 		private static string[] ReadLog(string dir, string name)
 		{
 			return File.ReadAllLines(Path.Combine(dir, name + DateTime.Now.ToString("yyyyMMdd") + ".log"));
 		}
 
+		/// <summary>
+		/// 新しい一時フォルダ
+		/// </summary>
 		private static string NewFolder()
 		{
 			string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
