@@ -22,9 +22,7 @@ namespace BackEnd.Tests
 		/// </summary>
 		private static string NewDatabase()
 		{
-			string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-			Directory.CreateDirectory(dir);
-			return "Provider=Mono.Data.Sqlite;Data Source=" + Path.Combine(dir, "app.db");
+			return "Provider=Mono.Data.Sqlite;Data Source=" + Path.Combine(RalveVelTests.NewFolder(), "app.db");
 		}
 
 		/// <summary>

@@ -30,7 +30,7 @@ namespace BackEnd.Tests
 		/// <summary>
 		/// 新しい一時フォルダ
 		/// </summary>
-		private static string NewFolder()
+		internal static string NewFolder()
 		{
 			string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 			Directory.CreateDirectory(dir);
