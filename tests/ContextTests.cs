@@ -121,6 +121,8 @@ namespace BackEnd.Tests
 			last.Execute("INSERT INTO item VALUES (3, 'fig')");
 			last.Dispose();
 			Assert.Null(owned.Connection);
+			// the caller's own Dispose of the connector, as in nested using blocks, does nothing more
+			owned.Dispose();
 			Assert.Equal(ConnectorBase.TrasactionStatusEnum.End, owned.TransactionStatus);
 			using (Commander check = new Commander(new Connector(database)))
 			{

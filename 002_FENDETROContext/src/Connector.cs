@@ -16,7 +16,7 @@ namespace FENDETRO.Context
 		#region Private
 		/// <summary>
 		/// Holds the connection opened in the constructor. Dispose closes it and sets it to null,
-		/// so any later member call on this instance throws.
+		/// so any later member call on this instance but Dispose throws.
 		/// </summary>
 		private OleDbConnection _cn;
 		#endregion
@@ -51,16 +51,26 @@ namespace FENDETRO.Context
 		/// </remarks>
 		public override void Dispose()
 		{
-			//トランザクションが 終わっていなかったらロールバックを実行
-			if (_transactionstatus == TrasactionStatusEnum.Begin)
+			// Already disposed, e.g. by the Commander that owns this connector: nothing is left to do.
+			if (_cn == null)
 			{
-				// If the rollback fails, the DBException leaves Dispose before Close runs, and the
-				// connection stays open.
-				this.RollBackTransaction();
+				return;
 			}
-			//コネクションを閉じる
-			_cn.Close();
-			_cn = null;
+			try
+			{
+				//トランザクションが 終わっていなかったらロールバックを実行
+				if (_transactionstatus == TrasactionStatusEnum.Begin)
+				{
+					// If the rollback fails, the DBException leaves Dispose after the connection is closed.
+					this.RollBackTransaction();
+				}
+			}
+			finally
+			{
+				//コネクションを閉じる
+				_cn.Close();
+				_cn = null;
+			}
 		}
 		#endregion
 

@@ -53,9 +53,9 @@ namespace RalveVel.Util
 						return MessageBox.Show(string.Format(info.Message, arrParam), info.Caption, info.Button, info.Icon, info.DefaultButton);
 				}
 			}
-			catch
+			catch (NullReferenceException)
 			{
-				// 何かのエラー
+				// メッセージIDが未登録 (other errors, such as a bad format, pass through as they are)
 				throw new Exception( "メッセージID[" + strCode + "]に該当するメッセージが存在しません。");
 			}
 		}
