@@ -156,7 +156,7 @@ namespace FENDETRO.Context
 		{
 			try
 			{
-				// The status becomes Active only after the provider has actually begun the
+				// The status becomes Begin only after the provider has actually begun the
 				// transaction. A failed begin leaves the previous status unchanged.
 				_transaction = _cn.BeginTransaction();
 				_transactionstatus = TrasactionStatusEnum.Begin;
@@ -193,7 +193,7 @@ namespace FENDETRO.Context
 			try
 			{
 				_transaction.Commit();
-				// The status is reset only on success, so after a failed commit it stays Active,
+				// The status is reset only on success, so after a failed commit it stays Begin,
 				// and Dispose will attempt a rollback.
 				_transactionstatus = TrasactionStatusEnum.End;
 			}
