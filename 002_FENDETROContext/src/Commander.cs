@@ -223,9 +223,9 @@ namespace FENDETRO.Context
 		{
 			// The check runs before every execution so that commands join a transaction begun
 			// after this commander was created.
-			if ( (_connector as Connector).TransactionStatus  == ConnectorBase.TrasactionStatusEnum.Begin)
+			if ( _connector.TransactionStatus  == ConnectorBase.TrasactionStatusEnum.Begin)
 			{
-				_command.Transaction = (OleDbTransaction) (_connector as Connector).TransactionObject;
+				_command.Transaction = (OleDbTransaction) _connector.TransactionObject;
 			}
 		}
 
