@@ -24,7 +24,7 @@ namespace FENDETRO.Context
 
 		#region コンストラクタ・デストラクタ
 		/// <summary>
-		/// PELLATIAOndbCommand を初期化します。
+		/// PELLATIAOleDbCommand を初期化します。
 		/// </summary>
 		/// <param name="Connector">connector オブジェクト</param>
 		public Commander(FENDETRO.Context.Connector Connector)

@@ -104,7 +104,7 @@ namespace FENDETRO.Context
 
 
 		/// <summary>
-		/// TransasionObject を 取得、指定する
+		/// TransactionObject を 取得、指定する
 		/// </summary>
 		/// <remarks>Command에 세팅할때 캐스팅이 필요함</remarks>
 		public override object TransactionObject
